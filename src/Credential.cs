@@ -77,7 +77,9 @@ namespace GSync
             string email = null;
             try
             {
-                pass = (byte[])user.GetValue("acl");
+                // Mono's registry hands back the array it holds, which is decrypted in place below,
+                // so a copy is taken.
+                pass = (byte[])((byte[])user.GetValue("acl")).Clone();
                 email = (string)user.GetValue("mail");
             }
             catch(System.Exception e)

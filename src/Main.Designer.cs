@@ -492,6 +492,7 @@ namespace GSync
             // 
             resources.ApplyResources(maxItems, "maxItems");
             maxItems.Name = "maxItems";
+            maxItems.Validating += new CancelEventHandler(maxItems_Validating);
             // 
             // maxItemsL
             // 

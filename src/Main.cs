@@ -605,6 +605,9 @@ namespace GSync
                 waitCursor();
                 int inserted = 0;
                 int replaced = 0;
+                // Contacts imported by an earlier run are looked up afresh, so they are edited
+                // rather than added again.
+                gcal.setAlredyAdded();
                 foreach (GItem t in gcal.Contacts)
                 {
                     int i = gcal.importContact(t);
