@@ -127,6 +127,9 @@ namespace GSync
             byte[] passToCrypt = encoding.GetBytes(normalizePass(str));
             int len = passToCrypt.Length;
             int padlen = (len % 8 == 0) ? len : ((len / 8) + 1) * 8;
+            // An accented letter takes more than one UTF-8 byte, so the bytes are padded with
+            // zeros up to whole blocks as well.
+            System.Array.Resize(ref passToCrypt, padlen);
             try
             {
                 mBlowfish.Encrypt(passToCrypt, passToCrypt, 0, 0, padlen);

@@ -431,17 +431,22 @@ namespace GSync
             // persisted, keeping the current credential.
             config = Config.load(credential);
             // A new user name or password hands the reloaded config to the existing manager;
-            // otherwise only the two changed options are copied onto its current config.
+            // otherwise the manager keeps its config, and with it the calendars already loaded: the
+            // saved options and default calendar are copied onto it, and the window reads it too.
             if (gcal != null && changeUserDetail!=false )
             {
                 gcal.Config = config;
            }
             else if (gcal != null)
             {
+                gcal.Config.MaxResults = config.MaxResults;
+                gcal.Config.DefaultGCalName = config.DefaultGCalName;
+                gcal.Config.DefaultGCalFeedURI = config.DefaultGCalFeedURI;
                 if (c) {
                     gcal.Config.SaveCredential = saveLogin.Checked;
                     gcal.Config.DefaultDeleteBeforeImport = deleteBeforeCheck.Checked;
                 }
+                config = gcal.Config;
            }
             defaultCalendar.Text   = Resources.LABEL_DEFAULT_CAL+(config.DefaultGCalName != null ? config.DefaultGCalName : Resources.LABEL_NOT_SET);
             tabControll.SelectedIndex = 0;

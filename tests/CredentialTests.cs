@@ -37,6 +37,7 @@ namespace GSync.Tests
         [Theory]
         [InlineData("abcdef")]
         [InlineData("aZbZ9")]
+        [InlineData("caffè12")]
         public void PasswordComesBackWhole(string password)
         {
             using (new TestAccount())

@@ -1,5 +1,7 @@
+using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -10,6 +12,16 @@ namespace GSync.Tests
         private static Control[] All(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c))).ToArray();
+        }
+
+        private static T Find<T>(Main main, string name) where T : Control
+        {
+            return All(main).OfType<T>().Single(c => c.Name == name);
+        }
+
+        private static void Click(Main main, string handler)
+        {
+            typeof(Main).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { null, EventArgs.Empty });
         }
 
         [Fact]
@@ -29,6 +41,32 @@ namespace GSync.Tests
                 Assert.Equal(2, order.Items.Count);
                 Assert.Equal(new[] { "Sincronizza", "Strumenti" }, main.Menu.MenuItems.Cast<MenuItem>().Select(m => m.Text));
                 Assert.Equal("Resetta", main.Menu.MenuItems[1].MenuItems[0].Text);
+            }
+        }
+
+        [Fact]
+        public void FilterStillAppliesAfterAnOptionsOkThatKeptTheLogin()
+        {
+            using (new TestAccount())
+            using (Main main = new Main())
+            {
+                // As at a fresh start, the window creates the one manager itself.
+                typeof(GManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                main.Show();
+                Find<TextBox>(main, "userName").Text = TestAccount.USER;
+                Find<TextBox>(main, "password").Text = TestAccount.PASSWORD;
+                Click(main, "loginOk_Click");
+                Click(main, "initializeCal_Click");
+                ComboBox calendars = Find<ComboBox>(main, "calToSynch");
+                calendars.SelectedItem = calendars.Items.Cast<GItem>().Single(c => c.Title == "Casa");
+                Find<TextBox>(main, "maxItems").Text = "10";
+                Click(main, "loginOk_Click");
+                TabControl tabs = Find<TabControl>(main, "tabControll");
+                tabs.SelectedTab = Find<TabPage>(main, "filterPage");
+                Find<TextBox>(main, "titleFilterText").Text = "cena";
+                Click(main, "applyFilter_Click");
+                Click(main, "synch_Click");
+                Assert.Equal(new[] { "Cena--(e4)" }, Find<ListBox>(main, "eventBox").Items.Cast<GItem>().Select(i => i.Id));
             }
         }
     }
