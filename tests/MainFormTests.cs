@@ -37,7 +37,7 @@ namespace GSync.Tests
                 {
                     Assert.True(c.Width > 0 && c.Height > 0, c.Name + " has no size");
                 }
-                ComboBox order = All(main).OfType<ComboBox>().Single(c => c.Name == "orderCombo");
+                ComboBox order = Find<ComboBox>(main, "orderCombo");
                 Assert.Equal(2, order.Items.Count);
                 Assert.Equal(new[] { "Sincronizza", "Strumenti" }, main.Menu.MenuItems.Cast<MenuItem>().Select(m => m.Text));
                 Assert.Equal("Resetta", main.Menu.MenuItems[1].MenuItems[0].Text);
