@@ -456,6 +456,12 @@ namespace GSync
         private void loginCancel_Click(object sender, EventArgs e)
         {
             InitializeConfig();
+            // The saved options are back in the fields; an existing manager keeps its config, and
+            // with it the calendars already loaded, and the window reads it too, as after OK.
+            if (gcal != null)
+            {
+                config = gcal.Config;
+            }
             tabControll.SelectedIndex = 0;
             calPage.Focus();
         }

@@ -44,8 +44,10 @@ namespace GSync.Tests
             }
         }
 
-        [Fact]
-        public void FilterStillAppliesAfterAnOptionsOkThatKeptTheLogin()
+        [Theory]
+        [InlineData("loginOk_Click")]
+        [InlineData("loginCancel_Click")]
+        public void FilterStillAppliesAfterOptionsAreClosedKeepingTheLogin(string closeOptions)
         {
             using (new TestAccount())
             using (Main main = new Main())
@@ -60,7 +62,7 @@ namespace GSync.Tests
                 ComboBox calendars = Find<ComboBox>(main, "calToSynch");
                 calendars.SelectedItem = calendars.Items.Cast<GItem>().Single(c => c.Title == "Casa");
                 Find<TextBox>(main, "maxItems").Text = "10";
-                Click(main, "loginOk_Click");
+                Click(main, closeOptions);
                 TabControl tabs = Find<TabControl>(main, "tabControll");
                 tabs.SelectedTab = Find<TabPage>(main, "filterPage");
                 Find<TextBox>(main, "titleFilterText").Text = "cena";
