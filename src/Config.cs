@@ -119,7 +119,8 @@ namespace GSync
                 userKey.SetValue(GCAL_NAME, DefaultGCalName);
                 userKey.SetValue(GCAL_FEED, DefaultGCalFeedURI);
             }
-
+            userKey.Close();
+            key.Close();
         }
         public void save()
         {       
@@ -131,6 +132,8 @@ namespace GSync
             userKey.SetValue(DELETE_BEFORE, DefaultDeleteBeforeImport);          
             userKey.SetValue(MAX_RESULTS, MaxResults);
             userKey.SetValue(SAVE_CREDENTIAL, SaveCredential);
+            userKey.Close();
+            key.Close();
             // The credential is written under the same hash as the other per-user settings so that
             // load can find it again.
             if (saveCredential) {
@@ -169,6 +172,10 @@ namespace GSync
 			    userHash = userHash.GetHashCode().ToString();
             } 
 		    catch (Exception ex) {
+                if (key != null)
+                {
+                    key.Close();
+                }
                 settings.Credential = new Credential();
 			    return settings;
 		    }
@@ -230,6 +237,11 @@ namespace GSync
 		    {
 			    settings.SaveCredential = false;
 		    }
+            if (userKey != null)
+            {
+                userKey.Close();
+            }
+            key.Close();
 
             // A saved credential is preferred over the one passed in, and with no credential
             // passed in the stored one is loaded even when saving is off.

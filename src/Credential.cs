@@ -68,6 +68,7 @@ namespace GSync
                 return crd;
             }
             RegistryKey user = root.OpenSubKey(defUser);
+            root.Close();
             if (user == null)
             {
                 return crd;
@@ -85,6 +86,10 @@ namespace GSync
             catch(System.Exception e)
             {
                 return crd;
+            }
+            finally
+            {
+                user.Close();
             }
 
             if (email != null && pass != null)
@@ -137,6 +142,8 @@ namespace GSync
                 RegistryKey user = root.CreateSubKey(defUser);
                 user.SetValue("acl", passToCrypt);
                 user.SetValue("mail", userName);
+                user.Close();
+                root.Close();
             }
             catch (System.Exception e)
             {

@@ -192,8 +192,8 @@ namespace GSync
                 {
                     EventEntry entry = (EventEntry)calFeed.Entries[i];
                     // Items with a time show the start in the "M" (month-day) pattern of the
-                    // current culture. Items without one show the raw recurrence text instead.
-                    string data = entry.Times.Count > 0 ? string.Format(" {0:M}",entry.Times[0].StartTime ) : entry.Recurrence.Value;
+                    // current culture. Items without one show the raw recurrence text, if any, instead.
+                    string data = entry.Times.Count > 0 ? string.Format(" {0:M}",entry.Times[0].StartTime ) : entry.Recurrence != null ? entry.Recurrence.Value : "";
 
                     GItem gi = new GItem();
                     gi.Title = entry.Title.Text + "  " + data;

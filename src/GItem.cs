@@ -36,8 +36,8 @@ namespace GSync
         }
 
         /// <summary>
-        /// Matching is by contact when this item has one, then by Id, then by Title. The other
-        /// item's contact is only looked at in the first case.
+        /// Matching is by contact when either item has one, then by Id, then by Title, so an item
+        /// with a contact never equals one without.
         /// </summary>
         public override bool Equals(object o)
         {
@@ -47,9 +47,9 @@ namespace GSync
             // other contacts are identified by TitleID, so that the contact MObile and the google contact have 
             //              the same "Title" with id appendend to and they should be unique.
             //              in this edge match is eseguitoo on the ids,.
-            if (contact != null && o is GItem)
+            if (o is GItem && (contact != null || ((GItem)o).Contact != null))
             {
-                return contact.Equals(((GItem)o).Contact);
+                return Object.Equals(contact, ((GItem)o).Contact);
 
             }
             else

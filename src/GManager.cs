@@ -54,14 +54,14 @@ namespace GSync
 
         public OutlookSession getOutlookSession() 
         {
-            // If the Pocket Outlook session cannot be created the error is swallowed and null is
-            // returned, so callers will fail on first use instead.
+            // If the Pocket Outlook session cannot be created the error is passed on to the caller.
             try {
             if (outlookSession == null) 
             {
                 outlookSession = new OutlookSession();                     
             }
             } catch (Exception ex) {
+                throw;
             }
             return outlookSession;
         }
@@ -244,7 +244,12 @@ namespace GSync
 
                     Contact sfItem = new Contact();
                     creaOLCItem(contactEntry,sfItem);
-                    if (!getOutlookSession().Contacts.Items.Contains(sfItem)) {
+                    // An earlier copy is found by the Google id at the end of Body, as in importContact.
+                    bool alredyAdded = false;
+                    foreach (Contact it in getOutlookSession().Contacts.Items.Restrict("[Categories]=\"GoogleImported\"")) {
+                        alredyAdded = alredyAdded || it.Body.EndsWith(sfItem.Body);
+                    }
+                    if (!alredyAdded) {
 					    getOutlookSession().Contacts.Items.Add(sfItem);
     				    sfItem.Update();
                     }
@@ -452,6 +457,7 @@ namespace GSync
                     appoint.Body = sfItem.Body;
                     appoint.Subject = sfItem.Subject;
                     appoint.Location = sfItem.Location;
+                    appoint.RecurrencePattern.RecurrenceType = sfItem.RecurrencePattern.RecurrenceType;
                     appoint.Update();
 				    return EDITED_EVENT;
                 }
@@ -525,8 +531,28 @@ namespace GSync
                     outlook.Start = st;
                     outlook.End = end;
 		    } 
-		    else {
-			    String recurrent = google.Recurrence.Value;
+		    else if (google.Recurrence != null) {
+			    // The recurrence is iCalendar text; the lines before a time zone block (BEGIN:) are
+			    // the event's own: its first occurrence (DTSTART, DTEND) and its rule (RRULE).
+			    foreach (String line in google.Recurrence.Value.Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries)) {
+				    if (line.StartsWith("BEGIN:")) {
+					    break;
+				    }
+				    String value = line.Substring(line.LastIndexOf(':') + 1);
+				    if (line.StartsWith("DTSTART")) {
+					    outlook.Start = icalTime(value);
+				    } else if (line.StartsWith("DTEND")) {
+					    outlook.End = icalTime(value);
+				    } else if (line.StartsWith("RRULE")) {
+					    // A frequency that the phone has no pattern for (HOURLY and finer) is left out.
+					    RecurrenceType type;
+					    foreach (String part in value.Split(';')) {
+						    if (part.StartsWith("FREQ=") && Enum.TryParse(part.Substring(5), true, out type)) {
+							    outlook.RecurrencePattern.RecurrenceType = type;
+						    }
+					    }
+				    }
+			    }
             }
 		
 		
@@ -548,6 +574,13 @@ namespace GSync
 		    }
 
             return outlook;
+        }
+
+        // An iCalendar date ("20070315") or time ("20070315T090000", in UTC with a final Z).
+        private DateTime icalTime(String value)
+        {
+            DateTime time = DateTime.ParseExact(value.TrimEnd('Z'), new String[] { "yyyyMMdd", "yyyyMMdd'T'HHmmss" }, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);
+            return value.EndsWith("Z") ? DateTime.SpecifyKind(time, DateTimeKind.Utc) : time;
         }
 
     }

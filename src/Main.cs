@@ -360,16 +360,18 @@ namespace GSync
                         statusBar.Text = ((cancsybevia == 1) ? Resources.MSG_IMPORTED : Resources.MSG_EDITED) + " " + gcal.getEventNameByEventId(t.Id);
                         statusBar.Update();
                     }
-                    catch (System.Exception)
+                    catch (System.Exception ex)
                     {
+                        MessageBox.Show(Resources.MSG_ALERT + ":" + ex.Message);
                     }
                     // Runs whether or not this event failed, so the bar always reaches Maximum
                     // when every event is visited.
                     importBar.Value = importBar.Value + 1;
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception t)
             {
+                MessageBox.Show(Resources.MSG_ALERT + "\r\n" + t.Message);
             }
             finally {
                 // The summary is shown from finally, so it also appears after an early return from
@@ -687,11 +689,14 @@ namespace GSync
             result = MessageBox.Show(message, cap, buttons, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
             if (result == DialogResult.Yes)
             {
+                if (!initializeGManager())
+                {
+                    return;
+                }
                 try
                 {
                     waitCursor();
-                    // gcal is used without a null check here, unlike the other contact handlers;
-                    // errors are swallowed and the cursor is restored.
+                    // Errors are swallowed and the cursor is restored.
                     gcal.deleteContact();
                     calculateContact();
                     googleImported.Text = "";

@@ -194,5 +194,23 @@ namespace Microsoft.WindowsMobile.PocketOutlook
         public string Subject { get; set; }
         public string Location { get; set; }
         public int ReminderMinutesBeforeStart { get; set; }
+        public RecurrencePattern RecurrencePattern { get; } = new RecurrencePattern();
+    }
+
+    /// <summary>
+    /// How an appointment repeats; a new one does not.
+    /// </summary>
+    public class RecurrencePattern
+    {
+        public RecurrenceType RecurrenceType { get; set; }
+    }
+
+    public enum RecurrenceType
+    {
+        NoRecurrence,
+        Daily,
+        Weekly,
+        Monthly,
+        Yearly
     }
 }

@@ -66,6 +66,11 @@ namespace GSync.Tests
                 GManager manager = SignedIn();
                 manager.retriveContacts();
                 Assert.Equal(new[] { "Mario Rossi", "Anna Maria Bianchi" }, manager.Contacts.Cast<GItem>().Select(c => c.Title));
+                // A contact's item and a plain one with the same id do not match, either way round.
+                GItem mario = (GItem)manager.Contacts[0];
+                GItem plain = new GItem();
+                mario.Id = plain.Id = "1";
+                Assert.False(plain.Equals(mario) || mario.Equals(plain));
             }
         }
 

@@ -44,6 +44,11 @@ namespace GSync.Tests
                 Assert.Equal(15, meeting.ReminderMinutesBeforeStart);
                 Assert.Equal(DateTimeKind.Utc, meeting.Start.Kind);
                 Assert.Equal(0, Appointments(manager).Single(a => a.Subject == "Cena").ReminderMinutesBeforeStart);
+                // A recurring event starts on its first occurrence and keeps its rule.
+                Appointment birthday = Appointments(manager).Single(a => a.Subject == "Compleanno");
+                Assert.Equal(new[] { new DateTime(2007, 3, 15), new DateTime(2007, 3, 16) }, new[] { birthday.Start, birthday.End });
+                Assert.Equal(RecurrenceType.Yearly, birthday.RecurrencePattern.RecurrenceType);
+                Assert.Equal(RecurrenceType.NoRecurrence, meeting.RecurrencePattern.RecurrenceType);
             }
         }
 
@@ -80,6 +85,7 @@ namespace GSync.Tests
                 {
                     Assert.Equal(GManager.EDITED_EVENT, manager.importContact(contact));
                 }
+                manager.importContacts();
                 Assert.Equal(2, Contacts(manager).Count);
                 Assert.Equal(2, manager.deleteContact());
                 Assert.Equal(0, Contacts(manager).Count);

@@ -29,7 +29,7 @@ namespace GSync.Tests
                 new XElement("calendar", new XAttribute("title", "Casa"), new XAttribute("feed", HOME_FEED),
                     Event("e1", "Riunione", "bilancio", now.AddDays(10), "2026-01-03", new XElement("where", "Sala A"),
                         new XElement("reminder", new XAttribute("minutes", 15), new XAttribute("method", "alert"))),
-                    Event("e2", "Compleanno", "", null, "2026-01-01", new XElement("recurrence", "RRULE:FREQ=YEARLY")),
+                    Event("e2", "Compleanno", "", null, "2026-01-01", new XElement("recurrence", "RRULE:FREQ=YEARLY\nDTSTART;VALUE=DATE:20070315\nDTEND;VALUE=DATE:20070316")),
                     Event("e3", "Passato", "", now.AddDays(-30), "2026-01-02"),
                     Event("e4", "Cena", "con amici", now.AddDays(5), "2026-01-04", new XElement("where", "Trattoria"),
                         new XElement("reminder", new XAttribute("minutes", 10), new XAttribute("method", "email")))),
