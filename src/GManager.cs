@@ -238,15 +238,16 @@ namespace GSync
 
 
 			  // Iterate through all of the entries in the feed.
+                // An earlier copy is found by the Google id at the end of Body, as in importContact.
+                setAlredyAdded();
                 foreach (ContactEntry contactEntry in resultFeed.Entries)
                 {
 				    Console.WriteLine(contactEntry.Title.Text);
 
                     Contact sfItem = new Contact();
                     creaOLCItem(contactEntry,sfItem);
-                    // An earlier copy is found by the Google id at the end of Body, as in importContact.
                     bool alredyAdded = false;
-                    foreach (Contact it in getOutlookSession().Contacts.Items.Restrict("[Categories]=\"GoogleImported\"")) {
+                    foreach (Contact it in contactAlredyAdded) {
                         alredyAdded = alredyAdded || it.Body.EndsWith(sfItem.Body);
                     }
                     if (!alredyAdded) {
