@@ -88,7 +88,7 @@ namespace GSync
                             gi.Title = calendarFeed.Entries[i].Title.Text;
                             // The "alternate" link is stored as the Id. GetAllEventsByName later
                             // passes it to GetAllEvents as the event feed URI.
-                            gi.Id = getUlrFromFeed(calendarFeed.Entries[i], "alternate");
+                            gi.Id = getUrlFromFeed(calendarFeed.Entries[i], "alternate");
                             calendari.Add(gi.Title.ToString(), gi);
 
                         }
@@ -126,7 +126,7 @@ namespace GSync
         /// When several links share the rel, the last one wins. An empty string is returned when
         /// none match.
         /// </summary>
-        private static string getUlrFromFeed(AtomEntry entry, string rel)
+        private static string getUrlFromFeed(AtomEntry entry, string rel)
         {
             string retVal = "";
 
@@ -214,9 +214,9 @@ namespace GSync
 		/// <summary>
 		/// Takes a GItem.Id from the latest GetAllEvents. A key that is not present returns null.
 		/// </summary>
-		public EventEntry getEventEntry(string title)
+		public EventEntry getEventEntry(string eventId)
 		{
-			return (EventEntry)events[title];
+			return (EventEntry)events[eventId];
 		}
 
         private void FullTextQuery(CalendarService service, string queryString)

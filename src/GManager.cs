@@ -126,32 +126,32 @@ namespace GSync
             
         }
 
-	    public EventEntry getEventEntry(String title) {	
-            return gcal.getEventEntry(title);
+	    public EventEntry getEventEntry(String eventId) {	
+            return gcal.getEventEntry(eventId);
 	    }
       
-	    public String getEventEntryToString(String title) 
+	    public String getEventEntryToString(String eventId) 
 	    {
-            EventEntry eventEntact = gcal.getEventEntry(title);
-		    String entry = Properties.Resources.LABEL_TITLE+":" + eventEntact.Title.Text + "\r\n";
-		   if (eventEntact.Summary.Text != null && eventEntact.Summary.Text.Length > 0 ) {
-			    entry = entry  + Properties.Resources.LABEL_BODY+":" + eventEntact.Summary.Text + "\r\n";
+            EventEntry eventEntry = gcal.getEventEntry(eventId);
+		    String entry = Properties.Resources.LABEL_TITLE+":" + eventEntry.Title.Text + "\r\n";
+		   if (eventEntry.Summary.Text != null && eventEntry.Summary.Text.Length > 0 ) {
+			    entry = entry  + Properties.Resources.LABEL_BODY+":" + eventEntry.Summary.Text + "\r\n";
 		   }		   
-		   if (eventEntact.Times.Count  > 0) {
-			   entry = entry +  Properties.Resources.LABEL_START+":" + eventEntact.Times[0].StartTime + "\r\n" 
-                            +  Properties.Resources.LABEL_END+":" +eventEntact.Times[0].EndTime + "\r\n";
+		   if (eventEntry.Times.Count  > 0) {
+			   entry = entry +  Properties.Resources.LABEL_START+":" + eventEntry.Times[0].StartTime + "\r\n" 
+                            +  Properties.Resources.LABEL_END+":" +eventEntry.Times[0].EndTime + "\r\n";
 		   } 
 		   else 
 		   {
 			   entry = entry +"Tutto il giorno\r\n";
 		   }
 
-		   if (eventEntact.Recurrence != null && eventEntact.Recurrence.Value != null) {
-			   entry = entry + Properties.Resources.LABEL_RECURENT + ":" + eventEntact.Recurrence.Value + "\r\n";
+		   if (eventEntry.Recurrence != null && eventEntry.Recurrence.Value != null) {
+			   entry = entry + Properties.Resources.LABEL_RECURENT + ":" + eventEntry.Recurrence.Value + "\r\n";
 		   }
 		
-		   if (eventEntact.Locations != null && eventEntact.Locations.Count > 0 ) {
-			   foreach(	Where loc in	eventEntact.Locations ) {
+		   if (eventEntry.Locations != null && eventEntry.Locations.Count > 0 ) {
+			   foreach(	Where loc in	eventEntry.Locations ) {
 				   entry = entry + Properties.Resources.LABEL_WHERE + ": " + loc.ValueString + "\r\n";
 			   }
 		   }

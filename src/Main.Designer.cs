@@ -336,7 +336,7 @@ namespace GSync
             // 
             resources.ApplyResources(buttontO2G, "buttontO2G");
             buttontO2G.Name = "buttontO2G";
-            buttontO2G.Click += new EventHandler(this.importContactsiFromGoogle);
+            buttontO2G.Click += new EventHandler(this.importContactsFromGoogle);
             // 
             // label8
             // 
@@ -586,7 +586,7 @@ namespace GSync
             urlBlogGsync.ForeColor = System.Drawing.Color.FromArgb(0, 128, 255);
             resources.ApplyResources(urlBlogGsync, "urlBlogGsync");
             urlBlogGsync.Name = "urlBlogGsync";
-            urlBlogGsync.Click += new EventHandler(this.OpenLOcationFromTxtBox);
+            urlBlogGsync.Click += new EventHandler(this.OpenLocationFromTxtBox);
             // 
             // label9
             // 

@@ -98,9 +98,9 @@ namespace GSync
         /// Stores both the title and the feed id of the calendar, then persists them through
         /// config.setDefaultCal.
         /// </summary>
-        private void setDefaultCal(GItem defaultGCalName) {
-            config.DefaultGCalName = (defaultGCalName.Title).ToString();
-            config.DefaultGCalFeedURI = (defaultGCalName.Id).ToString();
+        private void setDefaultCal(GItem defaultCal) {
+            config.DefaultGCalName = (defaultCal.Title).ToString();
+            config.DefaultGCalFeedURI = (defaultCal.Id).ToString();
             config.setDefaultCal();
         }
 
@@ -346,18 +346,18 @@ namespace GSync
                     {
                         // The return value is read as 1 for a new appointment and 2 for a replaced
                         // one; any other value counts toward neither total.
-                        int cancsybevia = gcal.importGCal(t.Id);
-                        if (cancsybevia == 1)
+                        int result = gcal.importGCal(t.Id);
+                        if (result == 1)
                         {
                             inserted++;
                         }
-                        else if (cancsybevia == 2)
+                        else if (result == 2)
                         {
                             replaced++;
                         }
                         // Any result other than 1, including values that were not counted as
                         // replaced, is reported with the edited message.
-                        statusBar.Text = ((cancsybevia == 1) ? Resources.MSG_IMPORTED : Resources.MSG_EDITED) + " " + gcal.getEventNameByEventId(t.Id);
+                        statusBar.Text = ((result == 1) ? Resources.MSG_IMPORTED : Resources.MSG_EDITED) + " " + gcal.getEventNameByEventId(t.Id);
                         statusBar.Update();
                     }
                     catch (System.Exception ex)
@@ -475,8 +475,8 @@ namespace GSync
                 return;
             }
             waitCursor();
-            GItem defaultGCalName = (GItem)calToSynch.SelectedItem;
-            setDefaultCal(defaultGCalName);            
+            GItem defaultCal = (GItem)calToSynch.SelectedItem;
+            setDefaultCal(defaultCal);            
             defaultCursor();
             defaultCalendar.Text = Resources.LABEL_DEFAULT_CAL + (config.DefaultGCalName != null ? config.DefaultGCalName : Resources.LABEL_NOT_SET);
         }
@@ -541,7 +541,7 @@ namespace GSync
             timer1.Enabled = false;
         }
 
-        private void OpenLOcationFromTxtBox(object sender, EventArgs e)
+        private void OpenLocationFromTxtBox(object sender, EventArgs e)
         {
             Process.Start("IExplore.exe", ((LinkLabel)sender).Text.ToString());
         }
@@ -575,7 +575,7 @@ namespace GSync
             queryBox.Text = "orderby=" + _order[orderBy] + "&start-min=" + startDate + "&start-max=" + endDate + "&&max-results=" + config.MaxResults;
         }
 
-        private void importContactsiFromGoogle(object sender, EventArgs e)
+        private void importContactsFromGoogle(object sender, EventArgs e)
         {
             try
             {
@@ -667,8 +667,8 @@ namespace GSync
                 // afterwards.
                 calculateContact();
                 gcal.retriveContacts();
-                int googleContat = gcal.Contacts.Count;
-                googleC.Text =Resources.LABEL_THERE_ARE + " " + googleContat + " " + Resources.LABEL_CONTACTS;
+                int googleContact = gcal.Contacts.Count;
+                googleC.Text =Resources.LABEL_THERE_ARE + " " + googleContact + " " + Resources.LABEL_CONTACTS;
             }
             catch (System.Exception t)
             {
