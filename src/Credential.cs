@@ -61,7 +61,7 @@ namespace GSync
             }
 
             Credential crd = new Credential();
-            RegistryKey root = Registry.CurrentUser.OpenSubKey("SOFTWARE\\GSync\\Settings");
+            RegistryKey root = Registry.CurrentUser.OpenSubKey(Config.CONFIG_PATH);
             if (root == null)
             {
                 // A missing key returns the default credential, whose Setted is false.
@@ -80,8 +80,8 @@ namespace GSync
             {
                 // Mono's registry hands back the array it holds, which is decrypted in place below,
                 // so a copy is taken.
-                pass = (byte[])((byte[])user.GetValue("acl")).Clone();
-                email = (string)user.GetValue("mail");
+                pass = (byte[])((byte[])user.GetValue(Config.ACL)).Clone();
+                email = (string)user.GetValue(Config.USER_NAME);
             }
             catch(System.Exception e)
             {
@@ -138,10 +138,10 @@ namespace GSync
             try
             {
                 mBlowfish.Encrypt(passToCrypt, passToCrypt, 0, 0, padlen);
-                RegistryKey root = Registry.CurrentUser.CreateSubKey("SOFTWARE\\GSync\\Settings");
+                RegistryKey root = Registry.CurrentUser.CreateSubKey(Config.CONFIG_PATH);
                 RegistryKey user = root.CreateSubKey(defUser);
-                user.SetValue("acl", passToCrypt);
-                user.SetValue("mail", userName);
+                user.SetValue(Config.ACL, passToCrypt);
+                user.SetValue(Config.USER_NAME, userName);
                 user.Close();
                 root.Close();
             }

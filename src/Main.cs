@@ -344,20 +344,20 @@ namespace GSync
                 {
                     try
                     {
-                        // The return value is read as 1 for a new appointment and 2 for a replaced
-                        // one; any other value counts toward neither total.
+                        // The return value is read as INSERT_EVENT for a new appointment and
+                        // EDITED_EVENT for a replaced one; any other value counts toward neither total.
                         int result = gcal.importGCal(t.Id);
-                        if (result == 1)
+                        if (result == GManager.INSERT_EVENT)
                         {
                             inserted++;
                         }
-                        else if (result == 2)
+                        else if (result == GManager.EDITED_EVENT)
                         {
                             replaced++;
                         }
-                        // Any result other than 1, including values that were not counted as
-                        // replaced, is reported with the edited message.
-                        statusBar.Text = ((result == 1) ? Resources.MSG_IMPORTED : Resources.MSG_EDITED) + " " + gcal.getEventNameByEventId(t.Id);
+                        // Any result other than INSERT_EVENT, including values that were not counted
+                        // as replaced, is reported with the edited message.
+                        statusBar.Text = ((result == GManager.INSERT_EVENT) ? Resources.MSG_IMPORTED : Resources.MSG_EDITED) + " " + gcal.getEventNameByEventId(t.Id);
                         statusBar.Update();
                     }
                     catch (System.Exception ex)
@@ -627,10 +627,10 @@ namespace GSync
                     importContact.Value += 1;
                     switch (i)
                     {
-                        case 1:
+                        case GManager.INSERT_EVENT:
                             inserted++;
                             break;
-                        case 2:
+                        case GManager.EDITED_EVENT:
                             replaced++;
                             break;
                     }
