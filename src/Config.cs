@@ -195,10 +195,8 @@ namespace GSync
             RegistryKey userKey = key.OpenSubKey(userHash);
             try 
 			{
-			    String defGCalName = (String) userKey.GetValue(GCAL_NAME);
-			    settings.defaultGCalName = defGCalName;
-			    String defaultGCalFeedURI = (String) userKey.GetValue(GCAL_FEED);
-			    settings.defaultGCalFeedURI = defaultGCalFeedURI;
+			    settings.defaultGCalName = (String) userKey.GetValue(GCAL_NAME);
+			    settings.defaultGCalFeedURI = (String) userKey.GetValue(GCAL_FEED);
             } 
 		    catch (Exception ex) 
 		    {
@@ -209,8 +207,7 @@ namespace GSync
             {            	
                 // SetValue in save stores MaxResults as an integer, so this cast works for values
                 // written by save; any other stored type falls back to 25.
-                int maxRes = (int) userKey.GetValue(MAX_RESULTS);
-                settings.maxResults = maxRes;
+                settings.maxResults = (int) userKey.GetValue(MAX_RESULTS);
             } 
             catch (Exception ex) 
             {
@@ -221,8 +218,7 @@ namespace GSync
 		    {
 			    // save writes booleans through SetValue, which stores their text form, so they are
 			    // read back by parsing "True" or "False".
-			    bool val = Boolean.Parse((String) userKey.GetValue(DELETE_BEFORE));
-			    settings.defaultDeleteBeforeImport = val;
+			    settings.defaultDeleteBeforeImport = Boolean.Parse((String) userKey.GetValue(DELETE_BEFORE));
 		    } 
 		    catch (Exception ex) 
 		    {
@@ -230,8 +226,7 @@ namespace GSync
 		    }
 		    try 
 		    {
-			    bool save = Boolean.Parse((String) userKey.GetValue(SAVE_CREDENTIAL));
-			    settings.SaveCredential = save;
+			    settings.SaveCredential = Boolean.Parse((String) userKey.GetValue(SAVE_CREDENTIAL));
 		    } 
 		    catch (Exception ex) 
 		    {

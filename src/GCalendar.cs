@@ -105,14 +105,12 @@ namespace GSync
                 if (ex.InnerException != null && ex.InnerException.Message.IndexOf("403") > -1)
                 {
                     // Error Messaging
-                    Exception err = new Exception(ex.InnerException.Message + "\n" + Properties.Resources.MSG_ERROR_403, ex);
-                    throw err;
+                    throw new Exception(ex.InnerException.Message + "\n" + Properties.Resources.MSG_ERROR_403, ex);
                 }
                 else
                     if (ex.InnerException != null && ex.InnerException.Message.IndexOf("Could not establish connection") > -1)
                     {
-                        Exception err = new Exception(ex.InnerException.Message, ex);
-                        throw err;
+                        throw new Exception(ex.InnerException.Message, ex);
                     }
                     else
                         throw ex;
@@ -151,9 +149,7 @@ namespace GSync
             {
                 throw new Exception(Properties.Resources.BUTTON_LOAD_CAL + Properties.Resources.LABEL_TAB_GCAL);
             }
-            String FeedURIN = ((GItem)calendari[itemName]).Id.ToString();
-            
-            return  GetAllEvents(FeedURIN, extraQuery, textFilter);
+            return GetAllEvents(((GItem)calendari[itemName]).Id.ToString(), extraQuery, textFilter);
         }
 
 

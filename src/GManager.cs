@@ -163,9 +163,8 @@ namespace GSync
 	    /// Substring throws.
 	    /// </summary>
 	    public String getEventNameByEventId(String eventId) {
-		    int index2 = eventId.LastIndexOf("--(");
-		    string name = eventId.Substring(0, index2);
-		    return name;
+		    int index = eventId.LastIndexOf("--(");
+		    return eventId.Substring(0, index);
 	    }
 
         private ContactCollection contactAlredyAdded;
@@ -426,7 +425,6 @@ namespace GSync
 				    }
 			    }
             }
-		    String[] split = googleC.Id.AbsoluteUri.ToString( ).Split("/".ToCharArray());
             // The full id URI goes into Body because importContact matches earlier copies by the
             // end of Body.
             outlook.Body = googleC.Id.AbsoluteUri.ToString();
@@ -444,7 +442,7 @@ namespace GSync
 	    public int importGCal(String idValue) {
 		    EventEntry googleApp = gcal.getEventEntry(idValue);
             Appointment sfItem = new Appointment();
-            sfItem = (Appointment)createOLAItem(sfItem, googleApp);
+            sfItem = createOLAItem(sfItem, googleApp);
             //Check for a duplicate
             AppointmentCollection sfItems = getOutlookSession().Appointments.Items.Restrict("[Categories]=\"GoogleImported\"");
 

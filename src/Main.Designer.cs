@@ -405,8 +405,8 @@ namespace GSync
             // 
             // orderCombo
             // 
-            orderCombo.Items.Add((object)resources.GetString("orderCombo.Items"));
-            orderCombo.Items.Add((object)resources.GetString("orderCombo.Items1"));
+            orderCombo.Items.Add(resources.GetString("orderCombo.Items"));
+            orderCombo.Items.Add(resources.GetString("orderCombo.Items1"));
             resources.ApplyResources(orderCombo, "orderCombo");
             orderCombo.Name = "orderCombo";
             // 

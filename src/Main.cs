@@ -162,8 +162,7 @@ namespace GSync
                     importSingle.Enabled = true;
                     // Switches to the event list tab by looking up its index, so reordering tabs
                     // does not break this.
-                    int viewPos=this.tabControll.TabPages.IndexOf(ViewPanel);
-                    tabControll.SelectedIndex = viewPos;
+                    tabControll.SelectedIndex = this.tabControll.TabPages.IndexOf(ViewPanel);
                     ViewPanel.Focus();
 
                 }
@@ -308,8 +307,7 @@ namespace GSync
                 // stored default feed URI is used instead of the calendar title.
                 if (feed)
                 {
-                    string defaultGCalFeedURI = config.DefaultGCalFeedURI;
-                    allEvents = gcal.GetAllEventsByFeed(defaultGCalFeedURI);
+                    allEvents = gcal.GetAllEventsByFeed(config.DefaultGCalFeedURI);
                 }
                 else
                 {
@@ -508,7 +506,7 @@ namespace GSync
         {
             try
             {
-                int t = int.Parse(((TextBox)sender).Text.ToString());
+                int.Parse(((TextBox)sender).Text.ToString());
                 e.Cancel = false;
             }
             catch (System.Exception t)
